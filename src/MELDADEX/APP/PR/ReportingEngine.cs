@@ -104,6 +104,29 @@ namespace MELDADEX.APP.PR
             }
         }
 
+        public void Preview(IReportSource source, object data, object param)
+        {
+            try
+            {
+                this.ApplyParams(data, param);
+                ReportSlot slot = this.GetSlot(source);
+                slot.RenderDocument();
+                using (ReportPrintDocument document = new ReportPrintDocument())
+                using (PrintPreviewDialog preview = new PrintPreviewDialog())
+                {
+                    document.Source = slot;
+                    document.PrinterSettings = this.Dialog.PrinterSettings;
+                    preview.Document = document;
+                    preview.ShowDialog();
+                }
+            }
+            catch (Exception exception)
+            {
+                this.ClearParams();
+                throw exception;
+            }
+        }
+
         public string Design(IReportSource source, object data, object param)
         {
             try

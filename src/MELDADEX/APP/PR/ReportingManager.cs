@@ -131,6 +131,7 @@ namespace MELDADEX.APP.PR
             }
             try
             {
+                MapiMail.Send(addrto, subj, text, path);
             }
             finally
             {

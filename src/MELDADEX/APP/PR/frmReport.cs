@@ -259,6 +259,20 @@ namespace MELDADEX.APP.PR
       }
     }
 
+    private void cmdPreview_Click(object sender, EventArgs e)
+    {
+      try
+      {
+        // Like Design, Preview leaves the dialog open.
+        ProcessReport();
+        manager.Preview(source, report.Dataset, report.Header);
+      }
+      catch (Exception exp)
+      {
+        Dialog.HandleError(exp);
+      }
+    }
+
     private void cmdDesign_Click(object sender, EventArgs e)
     {
       try
