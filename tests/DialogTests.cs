@@ -76,6 +76,20 @@ namespace MELDADEX.APP.Tests
             check.Checked = false;
             Assert.False(File.Exists(TemplateFile));
             Assert.False(Find<Control>("cmdDesign").Visible);
+
+            // Opened again on a customized template: no question on loading, one on a click.
+            File.WriteAllText(TemplateFile, Customized);
+            int asked = 0;
+            using (var cancel = new Timer { Interval = 100 })
+            {
+                cancel.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f != Dialog && f.Visible).ToList().ForEach(f => { asked++; Press(f, "Cancel"); });
+                cancel.Start();
+                Dialog.Open(Report, new HeaderOptions());
+                Assert.True(check.Checked);
+                check.Checked = false;
+            }
+            Assert.Equal(1, asked);
+            Assert.True(File.Exists(TemplateFile));
         }
 
         [Fact]

@@ -36,6 +36,7 @@ namespace MELDADEX.APP.Tests
             manager.SendMail(source, Report.Dataset, Report.Header, "to@example.com", "Orders", "Attached", "Orders", smtp, "from@example.com");
             string log = session.Result;
             listener.Stop();
+            Assert.Contains("AUTH PLAIN AHVzZXIAc2VjcmV0", log); // "\0user\0secret" in base64
             Assert.Contains("MAIL FROM:<from@example.com>", log);
             Assert.Contains("RCPT TO:<to@example.com>", log);
             Assert.Contains("Orders.pdf", log);
@@ -89,7 +90,7 @@ namespace MELDADEX.APP.Tests
                     else
                     {
                         data = line.StartsWith("DATA");
-                        writer.WriteLine(data ? "354 Go on" : "250 OK");
+                        writer.WriteLine(data ? "354 Go on" : line.StartsWith("EHLO") ? "250-localhost\r\n250 AUTH PLAIN" : line.StartsWith("AUTH") ? "235 OK" : "250 OK");
                     }
                 }
                 return log.ToString();
@@ -117,7 +118,7 @@ namespace MELDADEX.APP.Tests
 
             public ICredentials Credential
             {
-                get { return null; }
+                get { return new NetworkCredential("user", "secret"); }
             }
         }
     }

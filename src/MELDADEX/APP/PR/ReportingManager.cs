@@ -14,7 +14,8 @@ namespace MELDADEX.APP.PR
 
     /// <summary>
     /// Creates a new SMTP client per message. The attachment is read from ms starting at its
-    /// current position, under the name given in file.
+    /// current position, under the name given in file. The client, the message and ms are
+    /// disposed once sending ends, whether it succeeded or threw.
     /// </summary>
     public static class SmtpMail
     {
@@ -31,13 +32,13 @@ namespace MELDADEX.APP.PR
             {
                 case SmtpAuthenticationMethod.Basic:
                     tp.UseDefaultCredentials = false;
-                    tp.Credentials = null;
+                    tp.Credentials = (System.Net.ICredentialsByHost)smtp.Credential;
                     break;
 
                 case SmtpAuthenticationMethod.Ntlm:
                     tp.UseDefaultCredentials = false;
-                    // Credential must implement ICredentialsByHost, or this cast throws
-                    // InvalidCastException.
+                    // For Basic and Ntlm, Credential must implement ICredentialsByHost, or this
+                    // cast throws InvalidCastException.
                     tp.Credentials = (System.Net.ICredentialsByHost)smtp.Credential;
                     break;
 
@@ -53,7 +54,11 @@ namespace MELDADEX.APP.PR
             message.Subject = subj;
             message.Body = text;
             message.Attachments.Add(new System.Net.Mail.Attachment(ms, file));
-            tp.Send(message);
+            using (tp)
+            using (message)
+            {
+                tp.Send(message);
+            }
         }
     }
 

@@ -134,8 +134,9 @@ namespace MELDADEX.APP.PR
       cmdDesign.Visible = visible && (source.Customized || !source.HasDefault);
       // Switching needs a standard template to switch back to.
       chkCustomTemplate.Enabled = (visible && source.HasDefault);
-      // Checked is set before the handler is attached, so loading the current state does not
-      // prompt the user.
+      // Checked is set while the handler is detached, so loading the current state does not
+      // prompt the user, and an earlier Open's handler is not attached twice.
+      chkCustomTemplate.CheckedChanged -= new EventHandler(chkCustomTemplate_CheckedChanged);
       chkCustomTemplate.Checked = source.Customized;
       chkCustomTemplate.CheckedChanged += new EventHandler(chkCustomTemplate_CheckedChanged);
 
