@@ -249,7 +249,7 @@ namespace MELDADEX.APP.PR
             try
             {
                 System.Drawing.Printing.PrinterSettings settings = new System.Drawing.Printing.PrinterSettings();
-                var d = new System.Drawing.Printing.PaperSize();
+                var paperSize = new System.Drawing.Printing.PaperSize();
                 foreach (string printer in System.Drawing.Printing.PrinterSettings.InstalledPrinters)
                 {
                     // IsDefaultPrinter refers to the printer named in the settings, so each
@@ -257,13 +257,13 @@ namespace MELDADEX.APP.PR
                     settings.PrinterName = printer;
                     if (settings.IsDefaultPrinter)
                     {
-                        d = settings.DefaultPageSettings.PaperSize;
+                        paperSize = settings.DefaultPageSettings.PaperSize;
 
                         break;
                     }
                 }
 
-                return (PaperKind)(Enum.Parse(typeof(PaperKind), d.PaperName));
+                return (PaperKind)(Enum.Parse(typeof(PaperKind), paperSize.PaperName));
 
             }
             catch
