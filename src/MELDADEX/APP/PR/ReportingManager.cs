@@ -26,26 +26,26 @@ namespace MELDADEX.APP.PR
             {
                 throw new ArgumentNullException("smtp");
             }
-            var tp = new System.Net.Mail.SmtpClient(smtp.Server, smtp.Port);
-            tp.EnableSsl = smtp.RequireSecureConnection;
+            var client = new System.Net.Mail.SmtpClient(smtp.Server, smtp.Port);
+            client.EnableSsl = smtp.RequireSecureConnection;
             switch (smtp.Authentication)
             {
                 case SmtpAuthenticationMethod.Basic:
-                    tp.UseDefaultCredentials = false;
-                    tp.Credentials = (System.Net.ICredentialsByHost)smtp.Credential;
+                    client.UseDefaultCredentials = false;
+                    client.Credentials = (System.Net.ICredentialsByHost)smtp.Credential;
                     break;
 
                 case SmtpAuthenticationMethod.Ntlm:
-                    tp.UseDefaultCredentials = false;
+                    client.UseDefaultCredentials = false;
                     // For Basic and Ntlm, Credential must implement ICredentialsByHost, or this
                     // cast throws InvalidCastException.
-                    tp.Credentials = (System.Net.ICredentialsByHost)smtp.Credential;
+                    client.Credentials = (System.Net.ICredentialsByHost)smtp.Credential;
                     break;
 
                 default:
                     // Any other authentication value sends as the logged-on Windows account.
-                    tp.UseDefaultCredentials = true;
-                    tp.Credentials = null;
+                    client.UseDefaultCredentials = true;
+                    client.Credentials = null;
                     break;
             }
             System.Net.Mail.MailAddress from = new System.Net.Mail.MailAddress(addrfrom);
@@ -54,10 +54,10 @@ namespace MELDADEX.APP.PR
             message.Subject = subj;
             message.Body = text;
             message.Attachments.Add(new System.Net.Mail.Attachment(ms, file));
-            using (tp)
+            using (client)
             using (message)
             {
-                tp.Send(message);
+                client.Send(message);
             }
         }
     }
