@@ -114,7 +114,6 @@ namespace MELDADEX.APP.PR
 
         public void SendMail(IReportSource source, object data, object param, string addrto, string subj, string text, string file)
         {
-            string path;
             source = this.Validate(source, false);
             // Returns silently when subject or file name is empty, after the source has been
             // validated.
@@ -124,11 +123,10 @@ namespace MELDADEX.APP.PR
             }
             // For example, file "Invoice" becomes "Invoice.pdf" in the temp folder. Any earlier
             // file there is deleted first, so the Exists check below reflects only this export.
-            path = System.IO.Path.Combine(Path.GetTempPath(), file + ".pdf");
-            
-                if (File.Exists(path)) 
-                    File.Delete(path);
-                this.Engine.ExportPdf(source, data, param, path);
+            string path = Path.Combine(Path.GetTempPath(), file + ".pdf");
+            if (File.Exists(path))
+                File.Delete(path);
+            this.Engine.ExportPdf(source, data, param, path);
 
             if (!File.Exists(path))
             {
@@ -140,7 +138,7 @@ namespace MELDADEX.APP.PR
             }
             finally
             {
-                System.IO.File.Delete(path);
+                File.Delete(path);
             }
         }
 

@@ -29,7 +29,7 @@ namespace MELDADEX.APP.PR
         /// <summary>
         /// Standard reports need no checks, so both showing and designing pass.
         /// </summary>
-        public void Validate(bool design) { ; }
+        public void Validate(bool design) { }
 
         #endregion
     }

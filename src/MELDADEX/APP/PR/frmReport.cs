@@ -109,10 +109,8 @@ namespace MELDADEX.APP.PR
       string[] sort = ro.SortOrderList;
       if (sort != null)
       {
-        string[] list = sort;
-        for (int i = 0; i < list.Length; i++)
+        foreach (string s in sort)
         {
-          string s = list[i];
           optSorting.Items.Add(s);
         }
         // The first sort order is preselected, so a selection always exists when items were added.
